@@ -46,6 +46,7 @@ public class CharacterController : MonoBehaviour
         }
         else
         {
+            Walking.Value = true;
             if(Velocity.X > 0 ){
                 right.Value = true;
             } else if ( Velocity.X < 0){
