@@ -88,9 +88,10 @@ public class JobTests : LevelTests
         Assert.Equal("Guide", level.dialogue.nameText.text);
         Play("30");
         Assert.Equal("Welcome, traveller.", level.dialogue.dialogueText.text);
+        Assert.Equal(1, level.dialogue.dialogueCanvasGroup.alpha);
         Play("send DialogueManager DisplayNextSentence", "30");
         Assert.Equal("Fire1 opens a portal.", level.dialogue.dialogueText.text);
-        Play("send DialogueManager DisplayNextSentence", "10");
+        Play("send DialogueManager DisplayNextSentence", "30");
         Assert.Equal(0, level.dialogue.dialogueCanvasGroup.alpha);
         Assert.True(level.controller.enabled);
     }
