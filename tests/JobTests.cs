@@ -109,6 +109,9 @@ public class JobTests : LevelTests
         Assert.Equal(50, level.hp.Value);
         Play("send characterGGJ Recover 10");
         Assert.Equal(60, level.hp.Value);
+        level.hp.Value = 10;
+        Play("60");
+        Assert.Equal(100, level.hp.Value);
         Play("send characterGGJ TimeScale 0.5");
         float time = Time.time;
         Play("1");
@@ -128,6 +131,10 @@ public class JobTests : LevelTests
         Assert.Equal(0.8, level.healthBar.image.fillAmount, 3);
         Assert.Equal(100, level.healthBar.image.rectTransform.sizeDelta.x);
         Assert.Equal(110, level.healthBar.GetComponent<RectTransform>().sizeDelta.x);
+        level.hp.Value = 10;
+        Play("send HealthBar Respawn", "1");
+        Assert.Equal(100, level.hp.Value);
+        Assert.Equal(1, level.healthBar.image.fillAmount);
     }
 
     [Fact]

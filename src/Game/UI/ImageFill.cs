@@ -76,6 +76,7 @@ namespace Game.UI
 
         public void Respawn()
         {
+            variable.Value = respawnPoint;
         }
     }
 
