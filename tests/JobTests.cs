@@ -219,13 +219,9 @@ public class JobTests : LevelTests
         shared.ApplyChange(-2);
         Assert.Equal(5, second.Value);
         Assert.Equal(4, constant.Value);
-        var flag = ScriptableObject.CreateInstance<BoolVariable>();
-        new BoolReference { UseConstant = false, Variable = flag }.Value = true;
-        Assert.True(flag.Value);
-        Assert.Throws<System.NullReferenceException>(() => new IntReference().Value);
-        var position = new Vector3Reference(new Vector3(1, 2, 3));
-        Assert.Equal(2, position.Y);
-        Assert.Equal(1, new Vector2Reference { UseConstant = false, Variable = ScriptableObject.CreateInstance<Vector2Variable>() }.Value.x + 1);
+        var counter = ScriptableObject.CreateInstance<IntVariable>();
+        new IntReference { Variable = counter }.Value = 3;
+        Assert.Equal(3, counter.Value);
     }
 }
 

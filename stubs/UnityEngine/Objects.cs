@@ -48,7 +48,7 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public static GameObject Find(string name) => Host.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy);
         public static GameObject FindGameObjectWithTag(string tag) => Host.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy);
@@ -121,7 +121,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         [NonSerialized] internal List<Transform> children = new List<Transform>();
-        public Vector3 localPosition;
+        internal Vector3 localPosition;
         public Vector3 localScale = Vector3.one;
         public Vector3 eulerAngles;
         [field: NonSerialized] public Transform parent { get; private set; }
