@@ -124,7 +124,7 @@ namespace UnityEngine
 
         static void Call(string methodName)
         {
-            foreach (var behaviour in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray())
+            foreach (var behaviour in Active<MonoBehaviour>())
             {
                 if (behaviour.awake && behaviour.enabled)
                 {
@@ -185,8 +185,8 @@ namespace UnityEngine
         static void Physics()
         {
             float dt = Time.deltaTime;
-            var boxes = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
-            foreach (var body in objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToArray())
+            var boxes = Active<BoxCollider2D>();
+            foreach (var body in Active<Rigidbody2D>())
             {
                 if (body.bodyType != RigidbodyType2D.Dynamic)
                 {
@@ -197,7 +197,8 @@ namespace UnityEngine
                 var next = body.position + velocity * dt;
                 var own = body.GetComponent<BoxCollider2D>();
                 // Lands on top of a solid box outside its own hierarchy; friction slows it there.
-                foreach (var ground in boxes.Where(b => own != null && !own.isTrigger && !b.isTrigger && Root(b) != Root(own)))
+                var grounds = own == null || own.isTrigger ? new List<BoxCollider2D>() : boxes.Where(b => !b.isTrigger && Root(b) != Root(own));
+                foreach (var ground in grounds)
                 {
                     float top = ground.center.y + ground.half.y;
                     if (velocity.y <= 0 && body.position.y - own.half.y >= top - 1e-3f && next.y - own.half.y <= top
@@ -237,6 +238,8 @@ namespace UnityEngine
             }
             contacts = touching;
         }
+
+        static List<T> Active<T>() => objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToList();
 
         static Transform Root(Component component)
         {
