@@ -11,8 +11,8 @@ public class ActivateDialog : MonoBehaviour
         {
             validate = true;
             other.GetComponent<CharacterController>().enabled = false;
-            GameObject.Find("Dialogue1").GetComponent<DialogueTrigger>().TriggerDialogue();
             GameObject.Find("DialogueManager").GetComponent<DialogueManager>().OnBecameVisibleDialog();
+            GameObject.Find("Dialogue1").GetComponent<DialogueTrigger>().TriggerDialogue();
             Debug.Log("Active dialogo");
         }
     }

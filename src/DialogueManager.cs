@@ -39,10 +39,9 @@ public class DialogueManager : MonoBehaviour
             return;
         }
         string sentence = sentences.Dequeue();
-        // Stops the line still being typed so two lines never interleave; this also stops any fade
-        // running on this component.
-        StopAllCoroutines();
-        StartCoroutine(TypeSentence(sentence));
+        // Stops the line still being typed so two lines never interleave; a fade runs on.
+        StopCoroutine(nameof(TypeSentence));
+        StartCoroutine(nameof(TypeSentence), sentence);
     }
 
     /// <summary>
@@ -70,7 +69,7 @@ public class DialogueManager : MonoBehaviour
     }
     
     public void OnBecameVisibleDialog(){
-        StartCoroutine(VisibleCanvas());
+        StartCoroutine(nameof(VisibleCanvas));
     }
     
     IEnumerator InvisibleCanvas()
@@ -85,6 +84,8 @@ public class DialogueManager : MonoBehaviour
 
     public void EndDialogue()
     {
+        // Stops a fade-in still running, so the two fades never work against each other.
+        StopCoroutine(nameof(VisibleCanvas));
         StartCoroutine(InvisibleCanvas());
         // Needs an object tagged "Player" with a CharacterController, or this throws.
         GameObject.FindGameObjectWithTag("Player").GetComponent<CharacterController>().enabled = true;

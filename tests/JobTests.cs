@@ -252,6 +252,7 @@ public class RuleTests : LevelTests
         Play("40 Horizontal=-1", "60 Horizontal=1");
         Assert.True(level.controller.enabled);
         Assert.Equal("Fire1 opens a portal.", level.dialogue.dialogueText.text);
+        Assert.Equal(0, level.dialogue.dialogueCanvasGroup.alpha);
     }
 
     [Fact]

@@ -14,6 +14,7 @@ namespace UnityEngine
         {
             public System.Collections.IEnumerator routine;
             public MonoBehaviour owner;
+            public string name;
             public int frame;
             public float due;
             public bool stopped;

@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -195,9 +196,20 @@ namespace UnityEngine
         /// <summary>
         /// Runs to the first yield at once; Host resumes it in later frames.
         /// </summary>
-        public void StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine) => Begin(routine, null);
+
+        /// <summary>
+        /// Starts this behaviour's coroutine method of that name, which StopCoroutine(name) stops.
+        /// </summary>
+        public void StartCoroutine(string methodName, object value = null)
         {
-            var coroutine = new Host.Coroutine { routine = routine, owner = this };
+            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            Begin((IEnumerator)method.Invoke(this, value == null ? null : new[] { value }), methodName);
+        }
+
+        void Begin(IEnumerator routine, string methodName)
+        {
+            var coroutine = new Host.Coroutine { routine = routine, owner = this, name = methodName };
             Host.coroutines.Add(coroutine);
             Host.Step(coroutine);
         }
@@ -205,6 +217,14 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (var coroutine in Host.coroutines.Where(c => c.routine == routine))
+            {
+                coroutine.stopped = true;
+            }
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var coroutine in Host.coroutines.Where(c => c.owner == this && c.name == methodName))
             {
                 coroutine.stopped = true;
             }
