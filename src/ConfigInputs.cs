@@ -14,7 +14,8 @@ public class Command
     public string name;
     public BoolReference trigger;
     /// <summary>
-    /// When keep is true it tracks the held button; when false, only the frame it was pressed.
+    /// When keep is true it tracks the held button; when false, only the first physics step after
+    /// it was pressed.
     /// </summary>
     public bool keep;
 }

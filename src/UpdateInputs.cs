@@ -1,8 +1,20 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UpdateInputs : MonoBehaviour
 {
     public ConfigInputs Inputs;
+    // Button presses seen in a frame and not yet handed to a physics step.
+    private HashSet<string> pressed = new HashSet<string>();
+
+    void Update()
+    {
+        foreach(var command in Inputs.Commands){
+            if(Input.GetButtonDown(command.name)){
+                pressed.Add(command.name);
+            }
+        }
+    }
 
     void FixedUpdate()
     {
@@ -17,8 +29,8 @@ public class UpdateInputs : MonoBehaviour
             transition.Value = Input.GetButton(name);
             return;
         }
-        // Without keep, the value is true only on the frame the button went down.
-        transition.Value = Input.GetButtonDown(name);
+        // Without keep, the value is true only on the physics step after the button went down.
+        transition.Value = pressed.Remove(name);
     }
 
     private void PressedAxis(Vector2Reference axis){
