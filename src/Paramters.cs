@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Base for animator parameters; AnimatorParametersSetter fills hash from name.
 /// </summary>
+[System.Serializable]
 public class Parameter
 {
     private int parameterHash;
