@@ -88,9 +88,9 @@ public class CharacterController : MonoBehaviour
         }
         else if (!Jumping.Value && auxJump)
         {
-            // Releasing the button after a jump zeroes vertical speed, so a short press gives a
+            // Releasing the button after a jump zeroes any rising speed, so a short press gives a
             // short jump.
-            rigidbody.velocity = new Vector2(rigidbody.velocity.x, 0);
+            rigidbody.velocity = new Vector2(rigidbody.velocity.x, Mathf.Min(rigidbody.velocity.y, 0));
             auxJump = false;
             releaseButton = true;
         }

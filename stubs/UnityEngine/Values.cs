@@ -69,6 +69,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Clamp(float value, float min, float max) => Math.Max(min, Math.Min(max, value));
+        public static float Min(float a, float b) => Math.Min(a, b);
         public static float Clamp01(float value) => Clamp(value, 0, 1);
         public static float InverseLerp(float a, float b, float value) => a != b ? Clamp01((value - a) / (b - a)) : 0;
     }
