@@ -146,9 +146,10 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls the method of that name, private ones included, taking no argument or the value.
+        /// Calls the method of that name, private ones included, taking no argument or the value, and
+        /// returns what it returns.
         /// </summary>
-        internal static void Invoke(Behaviour behaviour, string methodName, object value)
+        internal static object Invoke(Behaviour behaviour, string methodName, object value)
         {
             for (var type = behaviour.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
             {
@@ -157,11 +158,11 @@ namespace UnityEngine
                     var parameters = method.GetParameters();
                     if (method.Name == methodName && (value == null ? parameters.Length == 0 : parameters.Length == 1 && parameters[0].ParameterType.IsInstanceOfType(value)))
                     {
-                        method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, value == null ? null : new[] { value }, null);
-                        return;
+                        return method.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, value == null ? null : new[] { value }, null);
                     }
                 }
             }
+            return null;
         }
 
         internal static void Step(Coroutine coroutine)

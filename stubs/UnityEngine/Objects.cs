@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -201,11 +200,7 @@ namespace UnityEngine
         /// <summary>
         /// Starts this behaviour's coroutine method of that name, which StopCoroutine(name) stops.
         /// </summary>
-        public void StartCoroutine(string methodName, object value = null)
-        {
-            var method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            Begin((IEnumerator)method.Invoke(this, value == null ? null : new[] { value }), methodName);
-        }
+        public void StartCoroutine(string methodName, object value = null) => Begin((IEnumerator)Host.Invoke(this, methodName, value), methodName);
 
         void Begin(IEnumerator routine, string methodName)
         {
