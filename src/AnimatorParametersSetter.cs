@@ -26,9 +26,9 @@ public class AnimatorParametersSetter : MonoBehaviour
             animator.SetBool(boolParameter.hash, boolParameter.Variable.Value);
         }
 
-        foreach (var floatParameters in floatParameters)
+        foreach (var floatParameter in floatParameters)
         {
-            animator.SetFloat(floatParameters.hash, floatParameters.Variable.Value);
+            animator.SetFloat(floatParameter.hash, floatParameter.Variable.Value);
         }
     }
 
@@ -39,9 +39,9 @@ public class AnimatorParametersSetter : MonoBehaviour
             boolParameter.hash = Animator.StringToHash(boolParameter.name);
         }
 
-        foreach (var floatParameters in floatParameters)
+        foreach (var floatParameter in floatParameters)
         {
-            floatParameters.hash = Animator.StringToHash(floatParameters.name);
+            floatParameter.hash = Animator.StringToHash(floatParameter.name);
         }
     }
 }
