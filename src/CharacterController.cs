@@ -11,8 +11,8 @@ public class CharacterController : MonoBehaviour
     public BoolReference Onground;
     public IntReference Jumps;
     public IntReference count;
-    private bool auxJump = false;
-    private float auxTime = 0;
+    private bool jumped = false;
+    private float lastPressTime = 0;
     public float elapsed;
     public bool releaseButton;
     public BoolReference right;
@@ -29,8 +29,8 @@ public class CharacterController : MonoBehaviour
         Walking.Value = false;
         Jumping.Value = false;
         count.Value = 0;
-        auxJump = false;
-        auxTime = 0;
+        jumped = false;
+        lastPressTime = 0;
         releaseButton = true;
     }
 
@@ -70,14 +70,14 @@ public class CharacterController : MonoBehaviour
 
         // A new jump needs the button released since the last one and more than elapsed seconds
         // since the previous press.
-        if (Jumping.Value && releaseButton && (Time.time - auxTime) > elapsed)
+        if (Jumping.Value && releaseButton && (Time.time - lastPressTime) > elapsed)
         {
-            auxTime = Time.time;
+            lastPressTime = Time.time;
             releaseButton = false;
 
             if (count.Value < Jumps.Value)
             {
-                auxJump = true;
+                jumped = true;
                 // Vertical speed is zeroed first, so every jump, including air jumps, gets the
                 // same impulse.
                 rigidbody.velocity = new Vector2(rigidbody.velocity.x, 0);
@@ -86,12 +86,12 @@ public class CharacterController : MonoBehaviour
                 Onground.Value = false;
             }
         }
-        else if (!Jumping.Value && auxJump)
+        else if (!Jumping.Value && jumped)
         {
             // Releasing the button after a jump zeroes any rising speed, so a short press gives a
             // short jump.
             rigidbody.velocity = new Vector2(rigidbody.velocity.x, Mathf.Min(rigidbody.velocity.y, 0));
-            auxJump = false;
+            jumped = false;
             releaseButton = true;
         }
 

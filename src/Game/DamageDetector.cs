@@ -8,7 +8,7 @@ namespace Game
         public float intangibleTime;
 
         UnitHealth unit;
-        float auxTime;
+        float lastHitTime;
         
         void Awake()
         {
@@ -26,9 +26,9 @@ namespace Game
             var damageDealer = collider.GetComponent<DamageDealer>();
             if (damageDealer != null)
             {
-                // auxTime starts at 0, so no hit lands until intangibleTime has passed since load.
-                if (Time.time - auxTime > intangibleTime) {
-                    auxTime = Time.time;
+                // lastHitTime starts at 0, so no hit lands until intangibleTime has passed since load.
+                if (Time.time - lastHitTime > intangibleTime) {
+                    lastHitTime = Time.time;
                     unit.TakeDamage(damageDealer.damageAmount);
                     }
             }

@@ -64,14 +64,14 @@ namespace Game.UI
             image.fillAmount = Mathf.Clamp01(Mathf.InverseLerp(min, currentMax, variable));
             // The fill runs from min to currentMax, so the bar is full at currentMax. Length
             // scales by currentMax / max: width 200, max 100, currentMax 50 gives 100.
-            float auxWidth = (currentMax * width) / max;
+            float barWidth = (currentMax * width) / max;
             // The frame stays 10 units larger than the bar on both axes.
-            meter.sizeDelta = new Vector2(auxWidth + 10.0f, height + 10.0f);
-            Vector2 aux = new Vector2(auxWidth, height);
+            meter.sizeDelta = new Vector2(barWidth + 10.0f, height + 10.0f);
+            Vector2 barSize = new Vector2(barWidth, height);
 
-            img.sizeDelta = aux;
+            img.sizeDelta = barSize;
             // The background matches the bar so the empty part spans its whole length.
-            back.sizeDelta = aux;
+            back.sizeDelta = barSize;
         }
 
         public void Respawn()
