@@ -55,12 +55,12 @@ public class WaypointsSeeker : MonoBehaviour
                 nearestPoint = waypoints[0];
                 // Score example: target 3 units from the point and enemy 4 units from it gives 9 +
                 // 16 = 25.
-                previousDistance = ((Vector3)target - nearestPoint.position).sqrMagnitude + (thisTransform.position - nearestPoint.position).sqrMagnitude;
+                previousDistance = (target - nearestPoint.position).sqrMagnitude + (thisTransform.position - nearestPoint.position).sqrMagnitude;
 
                 //Se busca el punto mas cercano al player
                 foreach (var item in waypoints)
                 {
-                    var currentDistance = ((Vector3)target - item.position).sqrMagnitude + (thisTransform.position - item.position).sqrMagnitude;
+                    var currentDistance = (target - item.position).sqrMagnitude + (thisTransform.position - item.position).sqrMagnitude;
                     // Strict comparison keeps the earliest waypoint on ties.
                     if (previousDistance > currentDistance)
                     {
@@ -79,7 +79,7 @@ public class WaypointsSeeker : MonoBehaviour
                 {
                     //Mueve el enemigo hacia el player pq es el mas cercano
                     Debug.Log("Mas cercano es el siguiente");
-                    var toTarget = ((Vector3)target - thisTransform.position);
+                    var toTarget = target - thisTransform.position;
                     if (toTarget.sqrMagnitude > 0.1f)
                     {
                         thisRigidbody.position += new Vector2(toTarget.x, toTarget.y).normalized * speed * Time.deltaTime;
