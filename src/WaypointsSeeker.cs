@@ -16,7 +16,7 @@ public class WaypointsSeeker : MonoBehaviour
     private Transform thisTransform;
     private Transform nearestPoint;
     private Transform previousPoint;//El anterior mas cercano al player
-    private float previousDistance;
+    private float nearestDistance;
     public Transform nextPoint;
 
     void Start()
@@ -55,17 +55,17 @@ public class WaypointsSeeker : MonoBehaviour
                 nearestPoint = waypoints[0];
                 // Score example: target 3 units from the point and enemy 4 units from it gives 9 +
                 // 16 = 25.
-                previousDistance = (target - nearestPoint.position).sqrMagnitude + (thisTransform.position - nearestPoint.position).sqrMagnitude;
+                nearestDistance = (target - nearestPoint.position).sqrMagnitude + (thisTransform.position - nearestPoint.position).sqrMagnitude;
 
                 //Se busca el punto mas cercano al player
                 foreach (var item in waypoints)
                 {
                     var currentDistance = (target - item.position).sqrMagnitude + (thisTransform.position - item.position).sqrMagnitude;
                     // Strict comparison keeps the earliest waypoint on ties.
-                    if (previousDistance > currentDistance)
+                    if (nearestDistance > currentDistance)
                     {
                         nearestPoint = item;
-                        previousDistance = currentDistance;
+                        nearestDistance = currentDistance;
                     }
                 }
 
