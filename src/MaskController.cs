@@ -31,8 +31,8 @@ public class MaskController : MonoBehaviour
         Debug.Log(GameObject.Find("TileMap A").transform.GetChild(0).name);
         // Each world's TilemapRenderer is the first grandchild of the object named TileMap A or
         // TileMap B.
-        WorldA = GameObject.Find("TileMap A").transform.GetChild(0).transform.GetChild(0).GetComponent<TilemapRenderer>();  
-        WorldB = GameObject.Find("TileMap B").transform.GetChild(0).transform.GetChild(0).GetComponent<TilemapRenderer>(); 
+        WorldA = GameObject.Find("TileMap A").transform.GetChild(0).GetChild(0).GetComponent<TilemapRenderer>();  
+        WorldB = GameObject.Find("TileMap B").transform.GetChild(0).GetChild(0).GetComponent<TilemapRenderer>(); 
         radius=0;
         trigger=false;
      

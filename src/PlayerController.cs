@@ -14,9 +14,9 @@ public class PlayerController : MonoBehaviour
             if (lockPortal==false)
             {
                 lockPortal=true;
-                var instantiate = Instantiate(mask).transform;
-                instantiate.transform.SetParent(transform);
-                instantiate.transform.position=transform.position;
+                var maskTransform = Instantiate(mask).transform;
+                maskTransform.SetParent(transform);
+                maskTransform.position=transform.position;
             }
         }
     }
