@@ -191,7 +191,7 @@ public class MaskController : MonoBehaviour
 
 
         // Hidden and scaled to zero; StayOpen destroys the object right after.
-        transform.localScale=new Vector3(0,0,0);
+        transform.localScale=Vector3.zero;
         gameObject.SetActive(false);
     }
 
