@@ -32,9 +32,9 @@ public abstract class LevelTests
 }
 
 /// <summary>
-/// One test a job of the game.
+/// One test for each thing the game does.
 /// </summary>
-public class JobTests : LevelTests
+public class GameTests : LevelTests
 {
 
     [Fact]
@@ -226,7 +226,7 @@ public class JobTests : LevelTests
 }
 
 /// <summary>
-/// The rules that the jobs rest on.
+/// The rules that the game rests on.
 /// </summary>
 public class RuleTests : LevelTests
 {
