@@ -209,25 +209,15 @@ namespace UnityEngine
             Host.Step(coroutine);
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (var coroutine in Host.coroutines.Where(c => c.routine == routine))
-            {
-                coroutine.stopped = true;
-            }
-        }
+        public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine == routine);
 
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var coroutine in Host.coroutines.Where(c => c.owner == this && c.name == methodName))
-            {
-                coroutine.stopped = true;
-            }
-        }
+        public void StopCoroutine(string methodName) => Stop(c => c.owner == this && c.name == methodName);
 
-        public void StopAllCoroutines()
+        public void StopAllCoroutines() => Stop(c => c.owner == this);
+
+        void Stop(System.Func<Host.Coroutine, bool> match)
         {
-            foreach (var coroutine in Host.coroutines.Where(c => c.owner == this))
+            foreach (var coroutine in Host.coroutines.Where(match))
             {
                 coroutine.stopped = true;
             }
